@@ -124,7 +124,7 @@ public class HomeViews : MonoBehaviour
             text.text = "$ +" + ControlsBase<UserBaseControls>.Instance.MoneyFormat(ControlsBase<UserBaseControls>.Instance.HomeCoin(m_LocationParent.m_HomeID) * ControlsBase<UserBaseControls>.Instance.getMoneyRotio());
             float a = 0.8f;
             text.transform.DOScale(new Vector3(1.2f, 1.2f, 1.2f), a);
-            ControlsBase<UserBaseControls>.Instance.addUserMoney(ControlsBase<UserBaseControls>.Instance.HomeCoin(m_LocationParent.m_HomeID));
+            ControlsBase<UserBaseControls>.Instance.addUserMoney((long)(ControlsBase<UserBaseControls>.Instance.HomeCoin(m_LocationParent.m_HomeID) * ControlsBase<UserBaseControls>.Instance.getMoneyRotio()));
             text.transform.DOLocalMoveY(text.transform.localPosition.y + 30, a, false);
             // After 0.8 s the text is reset to scale 1, hidden and moved back over its tile, so
             // the 30-unit rise does not build up over ticks.

@@ -260,15 +260,13 @@ public class NewShopViews : MonoBehaviour
                 switch (tra.name)
                 {
                     case "BuyBtn":
-                        // This click sound plays while the list is being built, once per upgrade
-                        // row, not when the button is pressed.
-                        EazySoundManager.PlaySound((AudioClip)Resources.Load<AudioClip>("Audio/click"), ControlsBase<UserBaseControls>.Instance.getMusicVolume());
                         if (ControlsBase<UserBaseControls>.Instance.getShopItemsList()[homeid] == 1)
                         {
                             tra.gameObject.SetActive(true);
                             tra.GetComponent<MyCoinEnough>().currentMycoin = m_itemsPrice[homeid];
                             tra.GetComponent<Button>().onClick.AddListener(() =>
                             {
+                                EazySoundManager.PlaySound((AudioClip)Resources.Load<AudioClip>("Audio/click"), ControlsBase<UserBaseControls>.Instance.getMusicVolume());
                                 // Coins are checked again at click time because the row is only
                                 // redrawn after a purchase.
                                 if (ControlsBase<UserBaseControls>.Instance.getMyCoin() >= m_itemsPrice[homeid])

@@ -117,9 +117,9 @@ public class ShopBuildBtn : MonoBehaviour
                 }
                 break;
             case 3:
-                // The affordability check uses half of HomeCoin, but the charge is half of
-                // getHomePrice after the count increments, so the two amounts can differ.
-                if (ControlsBase<UserBaseControls>.Instance.getUserMoney() >= ControlsBase<UserBaseControls>.Instance.HomeCoin(homeid + 1) / 2)
+                // Half of the price the row stands at, at the old purchase count num, is both
+                // checked and charged.
+                if (ControlsBase<UserBaseControls>.Instance.getUserMoney() >= ControlsBase<UserBaseControls>.Instance.getHomePrice(homeid + 1, num) / 2)
                 {
                     if (id != -1)
                     {
@@ -133,10 +133,9 @@ public class ShopBuildBtn : MonoBehaviour
                                 MainViews.Instance.BuildHome(id, homeid + 1);
                                 Util.Singleton<SaveDataControls>.Instance.SavaLocationData();
                                 ControlsBase<UserBaseControls>.Instance.getBuyHomeIdTimesList()[homeid]++;
-                                int num2 = ControlsBase<UserBaseControls>.Instance.getBuyHomeIdTimesList()[homeid];
                                 Util.Singleton<SaveDataControls>.Instance.SavaBuyTimes();
                                 MainUiViews.Instance.RefreshSecondTime();
-                                ControlsBase<UserBaseControls>.Instance.addUserMoney(-ControlsBase<UserBaseControls>.Instance.getHomePrice(homeid + 1, num2) / 2);
+                                ControlsBase<UserBaseControls>.Instance.addUserMoney(-ControlsBase<UserBaseControls>.Instance.getHomePrice(homeid + 1, num) / 2);
                                 MainUiViews.Instance.RefreshZhuBtn();
                                 ControlsBase<AndroidControl>.Instance.CallAndroidUseToolsFunc("UseTools", "激励-折扣买车");
                         }, delegate {

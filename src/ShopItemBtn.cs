@@ -103,7 +103,7 @@ public class ShopItemBtn : MonoBehaviour {
                     // State 2 marks this slot as owned and 1 makes a slot buyable, so buying slot
                     // 4 opens slot 6, the next level of the same boost type.
                     ControlsBase<UserBaseControls>.Instance.changeShopItemsList (homeid, 2);
-                    if (homeid + 2 < 30) {
+                    if (homeid + 2 < 20) {
                         ControlsBase<UserBaseControls>.Instance.changeShopItemsList (homeid + 2, 1);
                     }
                     // Saved before the income tip is refreshed so the stored list matches what is

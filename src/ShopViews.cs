@@ -151,9 +151,9 @@ public class ShopViews : MonoBehaviour {
                         // taken at build time is passed in.
                         int time = ControlsBase<UserBaseControls>.Instance.getBuyHomeIdTimesList ()[homeid];
                         fatherItem.GetComponent<MoneyEnough>().currentMoney = ControlsBase<UserBaseControls>.Instance.getHomePrice (homeid + 1, time);
-                        // Enabled only with more money than the price; the click checks again with
-                        // >=, since money changes after the row is drawn.
-                        if (ControlsBase<UserBaseControls>.Instance.getUserMoney () > ControlsBase<UserBaseControls>.Instance.getHomePrice (homeid + 1, time)) {
+                        // Enabled with at least the price; the click checks again, since money
+                        // changes after the row is drawn.
+                        if (ControlsBase<UserBaseControls>.Instance.getUserMoney () >= ControlsBase<UserBaseControls>.Instance.getHomePrice (homeid + 1, time)) {
                             fatherItem.GetComponent<Button> ().interactable = true;
                         } else {
                             fatherItem.GetComponent<Button> ().interactable = false;
@@ -279,7 +279,7 @@ public class ShopViews : MonoBehaviour {
                             AwardIsCashBtn btnLogic = fatherItem.gameObject.GetComponent<AwardIsCashBtn> ();
                             fatherItem.GetComponent<Button> ().onClick.AddListener (delegate () {
                                 //扣费
-                                if (ControlsBase<UserBaseControls>.Instance.getUserMoney () >= ControlsBase<UserBaseControls>.Instance.HomeCoin (homeid + 1) / 2) {
+                                if (ControlsBase<UserBaseControls>.Instance.getUserMoney () >= ControlsBase<UserBaseControls>.Instance.getHomePrice (homeid + 1, ControlsBase<UserBaseControls>.Instance.getBuyHomeIdTimesList () [homeid]) / 2) {
                                     int index = ControlsBase<UserBaseControls>.Instance.getLocation ();
                                     if (index != -1) {
 
@@ -297,11 +297,11 @@ public class ShopViews : MonoBehaviour {
                                             MainViews.Instance.BuildHome (index, homeid + 1);
                                             Util.Singleton<SaveDataControls>.Instance.SavaLocationData ();
 
+                                            // Read before the increment, so the charge is half
+                                            // the price the row stands at, as checked.
+                                            int buyTimes = ControlsBase<UserBaseControls>.Instance.getBuyHomeIdTimesList () [homeid];
                                             //更新购买次数
                                             ControlsBase<UserBaseControls>.Instance.getBuyHomeIdTimesList () [homeid]++;
-                                            // Read after the increment, so the discounted charge
-                                            // uses the next purchase's price halved.
-                                            int buyTimes = ControlsBase<UserBaseControls>.Instance.getBuyHomeIdTimesList () [homeid];
                                             Util.Singleton<SaveDataControls>.Instance.SavaBuyTimes ();
                                             MainUiViews.Instance.RefreshSecondTime ();
                                             //扣费
@@ -434,9 +434,8 @@ public class ShopViews : MonoBehaviour {
                                 if (ControlsBase<UserBaseControls>.Instance.getMyCoin () >= m_itemsPrice[homeid]) {
                                     ControlsBase<UserBaseControls>.Instance.addMyCoin (-m_itemsPrice[homeid]);
                                     ControlsBase<UserBaseControls>.Instance.changeShopItemsList (homeid, 2);
-                                    // The limit 30 is above the 20 boost rows, so a slot up to
-                                    // index 29 can be opened.
-                                    if (homeid + 2 < 30) {
+                                    // Only the 20 boost rows can be opened.
+                                    if (homeid + 2 < 20) {
                                         ControlsBase<UserBaseControls>.Instance.changeShopItemsList (homeid + 2, 1);
                                     }
                                     Util.Singleton<SaveDataControls>.Instance.SavaShopItems ();
