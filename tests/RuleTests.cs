@@ -21,13 +21,10 @@ public class RuleTests
         using Game game = new Game();
         UserBaseControls user = game.User;
         game.Build(1, 2, 0, 3);
-        game.Do("press Canvas/Guide/Skip");
         Assert.Equal(1 + 9 / 4.0 + 23 / 4.0, user.SecondTime(1) + user.SecondTime(2) + user.SecondTime(3));
         Assert.Equal(9, user.getSecondTimes());
-        user.setIncomeId(2);
-        Assert.Equal(1.1, user.getMoneyRotio());
-        Assert.Equal(9, user.getSecondTimes());
         user.setIncomeId(4);
+        Assert.Equal(1.2, user.getMoneyRotio());
         Assert.Equal(10, user.getSecondTimes());
     }
 

@@ -51,7 +51,7 @@ namespace UnityEngine
             }
             RunInvokes();
             DG.Tweening.DOTween.Update(deltaTime);
-            foreach (Object o in s_Destroys.ToArray()) DestroyNow(o, true);
+            foreach (Object o in s_Destroys.ToArray()) DestroyNow(o);
             s_Destroys.Clear();
             if (s_PendingScene != null) LoadScene();
         }
@@ -77,7 +77,7 @@ namespace UnityEngine
         {
             string sceneName = s_PendingScene;
             s_PendingScene = null;
-            foreach (GameObject root in s_Roots.ToArray()) DestroyNow(root, true);
+            foreach (GameObject root in s_Roots.ToArray()) DestroyNow(root);
             SceneManagement.SceneManager.s_Builders[sceneName]();
             foreach (GameObject root in s_Roots.ToArray()) Activate(root);
             Debug.Log("scene loaded: " + sceneName);
@@ -158,20 +158,14 @@ namespace UnityEngine
             }
         }
 
-        internal static void AddInvoke(MonoBehaviour target, string methodName, float time, float repeat)
-        {
-            s_Invokes.Add(new Invocation { Target = target, Method = methodName, Time = Time.time + time, Repeat = repeat });
-        }
-
+        /// <summary>Calls each repeating invoke that is due, as often as it fell due in this frame.</summary>
         static void RunInvokes()
         {
             foreach (Invocation i in s_Invokes.ToArray())
             {
                 while (s_Invokes.Contains(i) && i.Time <= Time.time + 1e-4f)
                 {
-                    if (i.Target.m_Destroyed) { s_Invokes.Remove(i); break; }
-                    if (i.Repeat > 0) i.Time += i.Repeat;
-                    else s_Invokes.Remove(i);
+                    i.Time += i.Repeat;
                     Send(i.Target, i.Method);
                 }
             }
@@ -182,30 +176,22 @@ namespace UnityEngine
             if (!ReferenceEquals(obj, null) && !s_Destroys.Contains(obj)) s_Destroys.Add(obj);
         }
 
-        static void DestroyNow(Object obj, bool notify)
+        /// <summary>Destroys a GameObject with its children; awoken scripts get OnDestroy.</summary>
+        static void DestroyNow(Object obj)
         {
-            if (obj.m_Destroyed) return;
-            GameObject go = obj as GameObject;
-            if (go == null)
+            GameObject go = (GameObject)obj;
+            if (go.m_Destroyed) return;
+            foreach (Transform child in go.transform.m_Children.ToArray()) DestroyNow(child.gameObject);
+            foreach (Component c in go.m_Components)
             {
-                Component c = (Component)obj;
-                c.gameObject.m_Components.Remove(c);
-                Forget(c, notify);
-                return;
+                if (c is MonoBehaviour b && b.m_Awoken) Send(b, "OnDestroy");
+                c.m_Destroyed = true;
+                s_Invokes.RemoveAll(i => i.Target == c);
             }
-            foreach (Transform child in go.transform.m_Children.ToArray()) DestroyNow(child.gameObject, notify);
-            foreach (Component c in go.m_Components) Forget(c, notify);
             go.m_Destroyed = true;
             Transform parent = go.transform.m_Parent;
             if (parent != null) parent.m_Children.Remove(go.transform);
             else s_Roots.Remove(go);
-        }
-
-        static void Forget(Component c, bool notify)
-        {
-            if (notify && c is MonoBehaviour b && b.m_Awoken) Send(b, "OnDestroy");
-            c.m_Destroyed = true;
-            s_Invokes.RemoveAll(i => i.Target == c);
         }
 
         /// <summary>
@@ -215,8 +201,7 @@ namespace UnityEngine
         internal static Object Clone(Object original)
         {
             if (ReferenceEquals(original, null)) throw new ArgumentException("The Object you want to instantiate is null.");
-            GameObject source = original as GameObject ?? (original as Component)?.gameObject;
-            if (source == null) return (Object)original.GetType().GetMethod("MemberwiseClone", Members).Invoke(original, null);
+            GameObject source = (GameObject)original;
             Dictionary<Object, Object> map = new Dictionary<Object, Object>();
             GameObject copy = CloneTree(source, null, map);
             foreach (KeyValuePair<Object, Object> pair in map)
@@ -224,7 +209,7 @@ namespace UnityEngine
                 if (pair.Key is MonoBehaviour) CopyFields(pair.Key, pair.Value, map);
             }
             Activate(copy);
-            return map[original];
+            return copy;
         }
 
         static GameObject CloneTree(GameObject source, Transform parent, Dictionary<Object, Object> map)

@@ -34,11 +34,6 @@ namespace UnityEngine
             return base.GetHashCode();
         }
 
-        public override string ToString()
-        {
-            return name;
-        }
-
         static Object Alive(Object o)
         {
             return ReferenceEquals(o, null) || o.m_Destroyed ? null : o;
@@ -271,14 +266,9 @@ namespace UnityEngine
         internal bool m_Awoken;
         internal bool m_Started;
 
-        public void Invoke(string methodName, float time)
-        {
-            EngineLoop.AddInvoke(this, methodName, time, 0);
-        }
-
         public void InvokeRepeating(string methodName, float time, float repeatRate)
         {
-            EngineLoop.AddInvoke(this, methodName, time, repeatRate);
+            EngineLoop.s_Invokes.Add(new EngineLoop.Invocation { Target = this, Method = methodName, Time = Time.time + time, Repeat = repeatRate });
         }
 
         public void CancelInvoke(string methodName)
