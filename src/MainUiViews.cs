@@ -70,10 +70,7 @@ public class MainUiViews : MonoBehaviour
 
     public void PlayOfflineEffect()
     {
-        GameObject effect = (GameObject)Instantiate(Resources.Load("Prefab/myfx/boomcircle"));
-        effect.SetActive(true);
-        effect.transform.SetParent(transform, false);
-        DOTween.Sequence().AppendInterval(1f).AppendCallback(() => Destroy(effect));
+        MainViews.Instance.PlayEffect("Prefab/myfx/boomcircle", transform);
     }
 
     public void RefreshSecondTime()

@@ -176,7 +176,8 @@ public class MainViews : MonoBehaviour
         PlayEffect("Prefab/myfx/present", m_LocationGameObjects[locationid - 1].transform);
     }
 
-    private void PlayEffect(string path, Transform parent)
+    /// <summary>Plays an effect prefab under parent for a second.</summary>
+    public void PlayEffect(string path, Transform parent)
     {
         GameObject effect = (GameObject)Instantiate(Resources.Load(path));
         effect.SetActive(true);
