@@ -5,7 +5,6 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.Reflection;
-using System.Runtime.ExceptionServices;
 using UnityEngine.Events;
 
 namespace UnityEngine
@@ -33,10 +32,6 @@ namespace UnityEngine
             Time.deltaTime = deltaTime;
             Time.time += deltaTime;
             List<MonoBehaviour> scripts = ActiveScripts();
-            foreach (MonoBehaviour b in scripts)
-            {
-                if (!b.m_Awoken) Wake(b);
-            }
             foreach (MonoBehaviour b in scripts)
             {
                 if (!b.m_Started && !b.m_Destroyed && b.gameObject.activeInHierarchy)
@@ -88,7 +83,7 @@ namespace UnityEngine
             List<MonoBehaviour> found = new List<MonoBehaviour>();
             foreach (GameObject root in s_Roots.ToArray())
             {
-                if (root.m_Active) found.AddRange(root.GetComponentsInChildren<MonoBehaviour>());
+                found.AddRange(root.GetComponentsInChildren<MonoBehaviour>());
             }
             return found;
         }
