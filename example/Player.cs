@@ -41,7 +41,8 @@ public class Player
         switch (words[0])
         {
             case "wait":
-                Wait(float.Parse(path, CultureInfo.InvariantCulture));
+                if (!float.TryParse(path, NumberStyles.Float, CultureInfo.InvariantCulture, out float seconds)) return Cannot(line);
+                Wait(seconds);
                 break;
             case "open":
                 Act(path, target => target.SetActive(true));
@@ -50,7 +51,8 @@ public class Player
                 Act(path, target => Press(target, words.Length > 2 ? words[2] : null, words.Length > 3 ? words[3] : null));
                 break;
             case "drag":
-                Drag(int.Parse(words[1]), int.Parse(words[2]));
+                if (words.Length < 3 || !int.TryParse(words[1], out int from) || !int.TryParse(words[2], out int to)) return Cannot(line);
+                Drag(from, to);
                 break;
             case "type":
                 Act(path, target =>
@@ -61,6 +63,8 @@ public class Player
                 });
                 break;
             case "look":
+                // The player's state is read when the load scene starts.
+                if (ControlsBase<UserBaseControls>.Instance.getHaveHomeList() == null) return Cannot(line);
                 Look(path);
                 break;
             case "quit":
@@ -70,6 +74,13 @@ public class Player
                 m_Out.WriteLine("unknown command: " + words[0]);
                 break;
         }
+        return true;
+    }
+
+    /// <summary>A line that can't be carried out: a missing or malformed number or word, or too early.</summary>
+    bool Cannot(string line)
+    {
+        m_Out.WriteLine("cannot do: " + line);
         return true;
     }
 
@@ -93,12 +104,13 @@ public class Player
         foreach (string part in path.Split('/'))
         {
             string[] name = part.Split('#');
-            int count = name.Length > 1 ? int.Parse(name[1]) : 1;
+            int count = 1;
+            if (name.Length > 1 && !int.TryParse(name[1], out count)) return null;
             if (current == null)
             {
-                GameObject root = GameObject.Find(name[0]);
-                current = root == null ? null : root.transform;
-                if (current == null) return null;
+                GameObject root = Array.Find(EngineLoop.Roots(), r => r.name == name[0]);
+                if (root == null) return null;
+                current = root.transform;
                 continue;
             }
             Transform parent = current;
@@ -171,7 +183,7 @@ public class Player
         Step();
     }
 
-    /// <summary>Cash, coins, income, the board, and every shown text under path.</summary>
+    /// <summary>Cash, coins, income, the board, whether path is shown, and every shown text and input under it.</summary>
     void Look(string path)
     {
         UserBaseControls user = ControlsBase<UserBaseControls>.Instance;
@@ -186,13 +198,17 @@ public class Player
             }
             m_Out.WriteLine(tiles);
         }
-        GameObject target = path == null ? null : Find(path);
+        if (path == null) return;
+        GameObject target = Find(path);
+        m_Out.WriteLine(target == null ? "nothing at " + path : path + ": " + (target.activeInHierarchy ? "shown" : "hidden"));
         if (target == null) return;
-        foreach (Text text in target.GetComponentsInChildren<Text>())
+        foreach (MonoBehaviour field in target.GetComponentsInChildren<MonoBehaviour>())
         {
-            string name = text.name;
-            for (Transform t = text.transform.parent; t != null && t != target.transform.parent; t = t.parent) name = t.name + "/" + name;
-            m_Out.WriteLine("  " + name + ": " + text.text);
+            string value = field is Text text ? text.text : field is InputField input ? input.text : null;
+            if (value == null) continue;
+            string name = field.name;
+            for (Transform t = field.transform.parent; t != null && t != target.transform.parent; t = t.parent) name = t.name + "/" + name;
+            m_Out.WriteLine("  " + name + ": " + value);
         }
     }
 }

@@ -57,6 +57,12 @@ namespace UnityEngine
             foreach (MonoBehaviour b in AllScripts()) Send(b, "OnApplicationQuit");
         }
 
+        /// <summary>Host side: the scene's root objects, hidden ones included.</summary>
+        public static GameObject[] Roots()
+        {
+            return s_Roots.ToArray();
+        }
+
         /// <summary>Drops the whole scene, invokes and tweens, as a fresh start of the program.</summary>
         public static void Reset()
         {
