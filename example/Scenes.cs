@@ -82,18 +82,19 @@ public static class Scenes
         ui.m_AwardView = award;
 
         ui.m_NewShopViews = NewShop(canvas);
-        Tap("ShopBtn", canvas, () =>
-        {
-            ui.m_NewShopViews.gameObject.SetActive(true);
-            ui.m_NewShopViews.ShowEffect();
-        });
 
         ShopViews shop = Add<ShopViews>("Shop", canvas);
         shop.transform.localPosition = new Vector3(725, 0);
         shop.m_BuildScroll = Node("Content", Node("Builds", shop.transform).transform).transform;
         shop.m_PropScroll = Node("Content", Node("Props", shop.transform).transform).transform;
         Tap("Close", shop.transform, shop.CloseBtn);
-        Tap("OldShopBtn", canvas, () => shop.transform.localPosition = Vector3.zero);
+        Tap("OldShopBtn", canvas, () =>
+        {
+            shop.transform.localPosition = Vector3.zero;
+            // Opening redraws the shop from the current state, as its Start draws it.
+            shop.RefreshItemsView();
+            shop.RefreshView();
+        });
 
         MyCoinViews exchange = Exchange(canvas);
         Tap("ExchangeBtn", canvas, () =>
@@ -133,6 +134,7 @@ public static class Scenes
         upgrade.m_MoneyImage = Add<Image>("Price", upgrade.transform);
         upgrade.m_MoneyImage.gameObject.AddComponent<MyCoinEnough>();
         foreach (string state in new[] { "buy", "equip", "equipped" }) upgrade.m_BtnGameObjectList.Add(Node(state, upgrade.transform));
+        ui.m_UpgradeBtn = upgrade;
 
         GuildViews guide = Guide(canvas);
         ui.m_GuaildVIews = guide.gameObject;
@@ -174,6 +176,20 @@ public static class Scenes
             builds.SetActive(false);
         });
         Tap("Close", shop.transform, shop.Close);
+        Tap("ShopBtn", canvas, () =>
+        {
+            shop.gameObject.SetActive(true);
+            // Shown again after its Start built it: redrawn from the current state with both lists
+            // shown, since hidden rows are skipped, then on the house list as Start leaves it.
+            if (shop.m_BuildGameObject.Count > 0)
+            {
+                builds.SetActive(true);
+                props.SetActive(true);
+                shop.RefreshItemsView();
+                props.SetActive(false);
+            }
+            shop.ShowEffect();
+        });
         return shop;
     }
 

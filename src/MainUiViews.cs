@@ -18,6 +18,8 @@ public class MainUiViews : MonoBehaviour
     public Text m_SecondText;
     public Text m_IncomeTipText;
     public ShopBuildBtn m_ZhuBtn;
+    /// <summary>The main screen's upgrade button; RefreshIncomeTip points it at the first upgrade for sale.</summary>
+    public ShopItemBtn m_UpgradeBtn;
     public GameObject m_TipImage;
     public GameObject m_OfflineViews;
     public TaskAwardView m_AwardView;
@@ -100,7 +102,8 @@ public class MainUiViews : MonoBehaviour
 
     /// <summary>
     /// Applies the owned upgrades and shows their percents; from the start of a run on, before
-    /// any shop panel has opened, prices and income count them.
+    /// any shop panel has opened, prices and income count them. The upgrade button then offers
+    /// the first upgrade for sale, or shows them all owned.
     /// </summary>
     public void RefreshIncomeTip()
     {
@@ -109,5 +112,8 @@ public class MainUiViews : MonoBehaviour
         m_IncomeTipText.text = "Income +" + user.getIncomePercent() + "%  Discount " + user.getDiscountPercent() + "%";
         RefreshSecondTime();
         RefreshZhuBtn();
+        int forSale = user.getShopItemsList().IndexOf(1);
+        if (forSale >= 0) m_UpgradeBtn.homeid = forSale;
+        m_UpgradeBtn.RefreshType(forSale >= 0 ? 1 : 3);
     }
 }

@@ -136,13 +136,36 @@ public class ShopTests
     }
 
     [Fact]
-    public void TheLastTwoUpgradesCanBeBought()
+    public void OpeningAShopRedrawsItFromTheCurrentState()
     {
-        using Game game = Saved(1, 0, 100000000000000000, 18, 19);
-        game.Get<ShopItemBtn>("Canvas/UpgradeBtn").homeid = 18;
-        game.Do("press Canvas/UpgradeBtn", "press Canvas/Shop/Props/Content/PropItem#20/BuyBtn");
-        Assert.Equal(new[] { 2, 2 }, game.User.getShopItemsList().GetRange(18, 2));
+        using Game game = Saved(6, 100000, 100);
+        game.Do("press Canvas/ShopBtn", "wait 0.1", "press Canvas/NewShop/Close");
+        game.Do("press Canvas/BuyBtn", "press Canvas/BuyBtn", "press Canvas/BuyBtn", "press Canvas/OldShopBtn");
+        Assert.Equal("1.02K", game.Text(OldRow + "3/money"));
+        long cash = game.User.getUserMoney() - game.User.getHomePrice(3, 3);
+        game.Do("press " + OldRow + "3/BuyBtn", "press Canvas/UpgradeBtn", "press Canvas/UpgradeBtn");
+        Assert.Equal(cash, game.User.getUserMoney());
+        Assert.Equal(87, game.User.getMyCoin());
+        Assert.Equal("Income +5%  Discount 5%", game.Text("Canvas/IncomeTip"));
+        game.Do("press Canvas/OldShopBtn", "press Canvas/ShopBtn", "press Canvas/NewShop/PropTab");
+        foreach (string shop in new[] { "Canvas/Shop", "Canvas/NewShop" })
+        {
+            Assert.False(game.Shown(shop + "/Props/Content/PropItem#2/BuyBtn"));
+            Assert.True(game.Shown(shop + "/Props/Content/PropItem#4/BuyBtn"));
+        }
+    }
+
+    [Fact]
+    public void UpgradeButtonBuysEachUpgradeForSaleUpToTheLast()
+    {
+        using Game game = Saved(1, 0, 200000000000000000);
+        for (int i = 0; i < 19; i++) game.Do("press Canvas/UpgradeBtn");
+        game.Do("press Canvas/OldShopBtn", "press Canvas/Shop/Props/Content/PropItem#20/BuyBtn");
+        long coins = game.User.getMyCoin();
+        game.Do("press Canvas/UpgradeBtn");
+        Assert.Equal(coins, game.User.getMyCoin());
         Assert.Equal(20, game.User.getShopItemsList().Count);
+        Assert.All(game.User.getShopItemsList(), state => Assert.Equal(2, state));
         Assert.Equal("Income +1000%  Discount 85%", game.Text("Canvas/IncomeTip"));
     }
 }
