@@ -180,7 +180,8 @@ public static class Scenes
         {
             shop.gameObject.SetActive(true);
             // Shown again after its Start built it: redrawn from the current state with both lists
-            // shown, since hidden rows are skipped, then on the house list as Start leaves it.
+            // shown, since hidden upgrade rows are skipped, then on the house list as Start leaves
+            // it.
             if (shop.m_BuildGameObject.Count > 0)
             {
                 builds.SetActive(true);

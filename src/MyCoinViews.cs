@@ -83,13 +83,13 @@ public class MyCoinViews : MonoBehaviour
     }
 
     /// <summary>
-    /// Called when the input field is edited; text that is not a number, or is below 1, falls back
-    /// to 1.
+    /// Called when the input field is edited; text that is not a number, is below 1, or whose cash
+    /// price num * 10000 would overflow, falls back to 1.
     /// </summary>
     public void end()
     {
         long value;
-        if (!long.TryParse(m_InputFile.text, out value) || value < 1)
+        if (!long.TryParse(m_InputFile.text, out value) || value < 1 || value > long.MaxValue / 10000)
         {
             value = 1;
         }

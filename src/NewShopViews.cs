@@ -142,7 +142,7 @@ public class NewShopViews : MonoBehaviour
         for (int i = 0; i < 30; i++)
         {
             int id = i;
-            Transform[] transform1 = m_BuildGameObject[i].transform.GetComponentsInChildren<Transform>();
+            Transform[] transform1 = m_BuildGameObject[i].transform.GetComponentsInChildren<Transform>(true);
             foreach (Transform tra in transform1)
             {
                 switch (tra.name)

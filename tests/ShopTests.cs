@@ -126,6 +126,8 @@ public class ShopTests
         Assert.True(game.Shown("Canvas/NewShop/Props/Content/PropItem#2/equippedBtn"));
         Assert.True(game.Shown("Canvas/NewShop/Props/Content/PropItem#4/BuyBtn"));
         Assert.Equal("Income +0%  Discount 5%", game.Text("Canvas/IncomeTip"));
+        game.Do("press Canvas/NewShop/BuildTab");
+        Assert.True(game.Shown(NewRow + "1/discount"));
         Assert.Equal(95, game.User.getHomePrice(1, 0));
         game.Do("press Canvas/Shop/Props/Content/PropItem#1/BuyBtn");
         Assert.Equal(7, game.User.getMyCoin());

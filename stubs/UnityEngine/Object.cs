@@ -133,15 +133,15 @@ namespace UnityEngine
             return default(T);
         }
 
-        /// <summary>This object's and its children's components, skipping inactive objects.</summary>
-        public T[] GetComponentsInChildren<T>()
+        /// <summary>This object's and its children's components, skipping inactive objects unless asked.</summary>
+        public T[] GetComponentsInChildren<T>(bool includeInactive = false)
         {
             List<T> found = new List<T>();
-            if (activeInHierarchy) Collect(this, found);
+            if (includeInactive || activeInHierarchy) Collect(this, found, includeInactive);
             return found.ToArray();
         }
 
-        static void Collect<T>(GameObject go, List<T> found)
+        static void Collect<T>(GameObject go, List<T> found, bool includeInactive)
         {
             foreach (Component c in go.m_Components)
             {
@@ -149,7 +149,7 @@ namespace UnityEngine
             }
             foreach (Transform child in go.transform.m_Children)
             {
-                if (child.gameObject.m_Active) Collect(child.gameObject, found);
+                if (includeInactive || child.gameObject.m_Active) Collect(child.gameObject, found, includeInactive);
             }
         }
 
@@ -190,9 +190,9 @@ namespace UnityEngine
             return gameObject.GetComponent<T>();
         }
 
-        public T[] GetComponentsInChildren<T>()
+        public T[] GetComponentsInChildren<T>(bool includeInactive = false)
         {
-            return gameObject.GetComponentsInChildren<T>();
+            return gameObject.GetComponentsInChildren<T>(includeInactive);
         }
     }
 
