@@ -266,7 +266,7 @@ public class NewShopViews : MonoBehaviour
                             tra.GetComponent<MyCoinEnough>().currentMycoin = m_itemsPrice[homeid];
                             tra.GetComponent<Button>().onClick.AddListener(() =>
                             {
-                                EazySoundManager.PlaySound((AudioClip)Resources.Load<AudioClip>("Audio/click"), ControlsBase<UserBaseControls>.Instance.getMusicVolume());
+                                EazySoundManager.PlaySound(Resources.Load<AudioClip>("Audio/click"), ControlsBase<UserBaseControls>.Instance.getMusicVolume());
                                 // Coins are checked again at click time because the row is only
                                 // redrawn after a purchase.
                                 if (ControlsBase<UserBaseControls>.Instance.getMyCoin() >= m_itemsPrice[homeid])

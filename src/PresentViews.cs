@@ -41,6 +41,6 @@ public class PresentViews : MonoBehaviour
         ControlsBase<UserBaseControls>.Instance.CheckTask(2, id);
         MainUiViews.Instance.RefreshSecondTime();
         Util.Singleton<SaveDataControls>.Instance.SavaLocationData();
-        EazySoundManager.PlaySound((AudioClip)Resources.Load<AudioClip>("Audio/earn"), ControlsBase<UserBaseControls>.Instance.getMusicVolume());
+        EazySoundManager.PlaySound(Resources.Load<AudioClip>("Audio/earn"), ControlsBase<UserBaseControls>.Instance.getMusicVolume());
     }
 }

@@ -61,7 +61,7 @@ public class ShopBuildBtn : MonoBehaviour
         // buying.
         int num = ControlsBase<UserBaseControls>.Instance.getBuyHomeIdTimesList()[homeid];
         int id = ControlsBase<UserBaseControls>.Instance.getLocation();
-        EazySoundManager.PlaySound((AudioClip)Resources.Load<AudioClip>("Audio/click"), ControlsBase<UserBaseControls>.Instance.getMusicVolume());
+        EazySoundManager.PlaySound(Resources.Load<AudioClip>("Audio/click"), ControlsBase<UserBaseControls>.Instance.getMusicVolume());
         switch (btnType)
         {
             case 1:
@@ -71,7 +71,7 @@ public class ShopBuildBtn : MonoBehaviour
                 {
                     if (id != -1)
                     {
-                        EazySoundManager.PlaySound((AudioClip)Resources.Load<AudioClip>("Audio/merge"), ControlsBase<UserBaseControls>.Instance.getMusicVolume());
+                        EazySoundManager.PlaySound(Resources.Load<AudioClip>("Audio/merge"), ControlsBase<UserBaseControls>.Instance.getMusicVolume());
                         MainViews.Instance.BuildHome(id, homeid + 1);
                         Util.Singleton<SaveDataControls>.Instance.SavaLocationData();
                         ControlsBase<UserBaseControls>.Instance.getBuyHomeIdTimesList()[homeid]++;
@@ -96,7 +96,7 @@ public class ShopBuildBtn : MonoBehaviour
                     ControlsBase<AdControl>.Instance.ShowRwAd("1", delegate{
                         ControlsBase<UserBaseControls>.Instance.CheckTask(1);
                         ControlsBase<UserBaseControls>.Instance.setIsCashAd(false);
-                            EazySoundManager.PlaySound((AudioClip)Resources.Load<AudioClip>("Audio/merge"), ControlsBase<UserBaseControls>.Instance.getMusicVolume());
+                            EazySoundManager.PlaySound(Resources.Load<AudioClip>("Audio/merge"), ControlsBase<UserBaseControls>.Instance.getMusicVolume());
                             MainViews.Instance.BuildHome(id, homeid + 1);
                             Util.Singleton<SaveDataControls>.Instance.SavaLocationData();
                             ControlsBase<UserBaseControls>.Instance.addUserMoney(ControlsBase<UserBaseControls>.Instance.getSecondTimes() * 30);
@@ -127,7 +127,7 @@ public class ShopBuildBtn : MonoBehaviour
                             ControlsBase<UserBaseControls>.Instance.CheckTask(1);
                             ControlsBase<UserBaseControls>.Instance.addUserMoney(ControlsBase<UserBaseControls>.Instance.getSecondTimes() * 30);
                             ControlsBase<UserBaseControls>.Instance.setIsCashAd(false);
-                                EazySoundManager.PlaySound((AudioClip)Resources.Load<AudioClip>("Audio/merge"), ControlsBase<UserBaseControls>.Instance.getMusicVolume());
+                                EazySoundManager.PlaySound(Resources.Load<AudioClip>("Audio/merge"), ControlsBase<UserBaseControls>.Instance.getMusicVolume());
                                 // Clears the target slot before building into it.
                                 MainViews.Instance.Delect(id);
                                 MainViews.Instance.BuildHome(id, homeid + 1);

@@ -98,7 +98,7 @@ public class ShopItemBtn : MonoBehaviour {
             case 1:
                 // Buying needs coins at least equal to the price; with too few coins the click
                 // does nothing.
-                if (ControlsBase<UserBaseControls>.Instance.getMyCoin () >= (long) m_itemsPrice[homeid]) {
+                if (ControlsBase<UserBaseControls>.Instance.getMyCoin () >= m_itemsPrice[homeid]) {
                     ControlsBase<UserBaseControls>.Instance.addMyCoin (-m_itemsPrice[homeid]);
                     // State 2 marks this slot as owned and 1 makes a slot buyable, so buying slot
                     // 4 opens slot 6, the next level of the same boost type.
