@@ -65,7 +65,7 @@ public class HomeViews : MonoBehaviour
         int moveLocalId = ControlsBase<UserBaseControls>.Instance.getMoveLocalID();
 
         // The order of checks matters. The same tile or no hit snaps back, collision location 100
-        // sells, collision home 200 snaps back, an equal home ID on another tile merges, and
+        // sells, a present hit snaps back, an equal home ID on another tile merges, and
         // different IDs swap.
         if (ControlsBase<UserBaseControls>.Instance.getMoveLocalID() == ControlsBase<UserBaseControls>.Instance.getColisionLocalID() || ControlsBase<UserBaseControls>.Instance.getColisionLocalID() == 0)
         {
@@ -81,7 +81,7 @@ public class HomeViews : MonoBehaviour
             ControlsBase<UserBaseControls>.Instance.addUserMoney(ControlsBase<UserBaseControls>.Instance.DelectMoney(ControlsBase<UserBaseControls>.Instance.getMoveHomeID()));
          
         }
-        else if (ControlsBase<UserBaseControls>.Instance.getColisionHomeID() == 200)
+        else if (ControlsBase<UserBaseControls>.Instance.getColisionHomeID() == UserBaseControls.PRESENT_ID)
         {
             MainViews.Instance.Homing();
             MainViews.Instance.CleanTip();

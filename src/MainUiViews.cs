@@ -80,11 +80,6 @@ public class MainUiViews : MonoBehaviour
         m_SecondText.text = ControlsBase<UserBaseControls>.Instance.MoneyFormat(ControlsBase<UserBaseControls>.Instance.getSecondTimes()) + "/s";
     }
 
-    public void showTipImage(int type)
-    {
-        showTipImage((EnameTipType)type);
-    }
-
     /// <summary>Shows the tip for a moment; home is the only kind.</summary>
     public void showTipImage(EnameTipType type)
     {

@@ -84,7 +84,7 @@ public class ShopBuildBtn : MonoBehaviour
                     }
                     else
                     {
-                        MainUiViews.Instance.showTipImage(1);
+                        MainUiViews.Instance.showTipImage(EnameTipType.home);
                     }
                 }
 
@@ -113,7 +113,7 @@ public class ShopBuildBtn : MonoBehaviour
                 }
                 else
                 {
-                    MainUiViews.Instance.showTipImage(1);
+                    MainUiViews.Instance.showTipImage(EnameTipType.home);
                 }
                 break;
             case 3:
@@ -146,7 +146,7 @@ public class ShopBuildBtn : MonoBehaviour
                     }
                     else
                     {
-                        MainUiViews.Instance.showTipImage(1);
+                        MainUiViews.Instance.showTipImage(EnameTipType.home);
                     }
                 }
                 break;
