@@ -122,13 +122,13 @@ public class HomeViews : MonoBehaviour
             Text text = MainUiViews.Instance.m_CoinText[(m_LocationParent.m_LocationID - 1)];
             text.gameObject.SetActive(true);
             text.text = "$ +" + ControlsBase<UserBaseControls>.Instance.MoneyFormat(ControlsBase<UserBaseControls>.Instance.HomeCoin(m_LocationParent.m_HomeID) * ControlsBase<UserBaseControls>.Instance.getMoneyRotio());
-            float a = 0.8f;
-            text.transform.DOScale(new Vector3(1.2f, 1.2f, 1.2f), a);
+            float riseTime = 0.8f;
+            text.transform.DOScale(new Vector3(1.2f, 1.2f, 1.2f), riseTime);
             ControlsBase<UserBaseControls>.Instance.addUserMoney((long)(ControlsBase<UserBaseControls>.Instance.HomeCoin(m_LocationParent.m_HomeID) * ControlsBase<UserBaseControls>.Instance.getMoneyRotio()));
-            text.transform.DOLocalMoveY(text.transform.localPosition.y + 30, a, false);
+            text.transform.DOLocalMoveY(text.transform.localPosition.y + 30, riseTime, false);
             // After 0.8 s the text is reset to scale 1, hidden and moved back over its tile, so
             // the 30-unit rise does not build up over ticks.
-            DOTween.Sequence().AppendInterval(a).AppendCallback(() =>
+            DOTween.Sequence().AppendInterval(riseTime).AppendCallback(() =>
             {
                 text.transform.DOScale(new Vector3(1, 1, 1), 0);
                 text.gameObject.SetActive(false);

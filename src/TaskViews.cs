@@ -25,7 +25,7 @@ public class TaskViews : MonoBehaviour
     public void InitView()
     {
         // The daily heading hides once any two daily entries are hidden, whatever the entry count.
-        var lady = 2;
+        var dailyLeft = 2;
         for (int i = 0; i < m_DailyGameObject.Count; i++)
         {
             // A task counts as done only when its value exceeds the total at the same index; equal
@@ -33,12 +33,12 @@ public class TaskViews : MonoBehaviour
             if (ControlsBase<UserBaseControls>.Instance.getDailyList()[i] > ControlsBase<UserBaseControls>.Instance.getDailyAllList()[i])
             {
                 m_DailyGameObject[i].SetActive(false);
-                lady--;
+                dailyLeft--;
             }
             else
                 m_DailyGameObject[i].GetComponent<TaskItem>().RefreshViews();
         }
-        if (lady <= 0)
+        if (dailyLeft <= 0)
         {
             m_DailyTitle.SetActive(false);
         }
